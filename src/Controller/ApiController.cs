@@ -15,7 +15,7 @@ namespace ClientLorraDex.Controller
         {
             try
             {
-                var restClient = new RestClient("https://api.launcher.example/api/server");
+                var restClient = new RestClient(Env.API_LAUNCHER + "/api/server");
                 restClient.Timeout = 5000;
                 var request = new RestRequest(Method.GET);
                 var response = restClient.Execute(request).Content;

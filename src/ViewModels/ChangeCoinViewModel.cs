@@ -57,7 +57,7 @@ namespace ClientLorraDex.ViewModels
         {
             // A new client is built on every click, so the bearer token is read from UserModelView
             // at send time.
-            RestClient client = new RestClient("https://apimb.gameserver.example/api/change-coins");
+            RestClient client = new RestClient(Env.API_GAME + "/api/change-coins");
             // Milliseconds: the request gives up after five seconds.
             client.Timeout = 5000;
             client.AddDefaultHeader("Authorization", "Bearer " + UserModelView.Token);

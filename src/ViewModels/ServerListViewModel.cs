@@ -44,7 +44,7 @@ namespace ClientLorraDex.ViewModels
         private void ConnectToServer(int id)
         {
             string Token = UserModelView.Token;
-            RestClient restClient = new RestClient("https://api.launcher.example/api/play");
+            RestClient restClient = new RestClient(Env.API_LAUNCHER + "/api/play");
             restClient.Timeout = 5000;
             var request = new RestRequest(Method.POST);
             request.AddParameter("server_id", id);
@@ -61,7 +61,7 @@ namespace ClientLorraDex.ViewModels
         {
             try
             {
-                RestClient restClient = new RestClient("https://api.launcher.example/api/server-list");
+                RestClient restClient = new RestClient(Env.API_LAUNCHER + "/api/server-list");
                 restClient.Timeout = 5000;
                 var request = new RestRequest(Method.GET);
                 IRestResponse response = restClient.Execute(request);

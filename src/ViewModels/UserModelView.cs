@@ -58,7 +58,7 @@ namespace ClientLorraDex.ViewModels
                 if (string.IsNullOrEmpty(Token)) i++;
                 try
                 {
-                    var restClient = new RestClient("https://api.launcher.example/api/profile");
+                    var restClient = new RestClient(Env.API_LAUNCHER + "/api/profile");
                     restClient.Timeout = 5000;
                     restClient.AddDefaultHeader("Authorization", "Bearer " + Token);
                     var request = new RestRequest(Method.GET);

@@ -110,15 +110,16 @@ namespace ClientLorraDex.Views
                         Arguments = $@"interface ip set dns ""{safeName}"" static 8.8.8.8 primary"
                     };
                     // Order matters: "set" replaces the adapter's whole DNS list, so it has to run
-                    // before "add" appends the secondary server.
-                    Process.Start(psi);
+                    // before "add" appends the secondary server. Waiting for it to exit keeps the
+                    // two runs from overlapping.
+                    Process.Start(psi)?.WaitForExit();
 
                     // Reuses the same start info. Only Arguments changes between the two launches.
                     psi.Arguments = $@"interface ip add dns ""{safeName}"" 8.8.4.4 index=2";
                     Process.Start(psi);
                 }
 
-                // Process.Start does not wait, so this appears before netsh finishes and
+                // The "add" run is not waited for, so this appears before netsh finishes and
                 // regardless of its outcome. It also appears when no adapter qualified.
                 MessageBox.Show("Đã đổi DNS sang Google (8.8.8.8 và 8.8.4.4) thành công!\nHãy khởi động lại game nhé.",
                     "Thành công", MessageBoxButton.OK, MessageBoxImage.Information);

@@ -1,0 +1,7 @@
+namespace ClientLorraDex.Views
+{
+    public partial class LoginView
+    {
+        public LoginView() => InitializeComponent();
+    }
+}
