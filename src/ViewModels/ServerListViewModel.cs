@@ -39,22 +39,28 @@ namespace ClientLorraDex.ViewModels
 
         /// <summary>
         /// Requires UserModelView.User to be set and a response that is JSON with a "url" field.
-        /// Errors here are not caught, unlike in LoadServers.
+        /// Otherwise nothing is started: errors are caught, as in LoadServers.
         /// </summary>
         private void ConnectToServer(int id)
         {
-            string Token = UserModelView.Token;
-            RestClient restClient = new RestClient(Env.API_LAUNCHER + "/api/play");
-            restClient.Timeout = 5000;
-            var request = new RestRequest(Method.POST);
-            request.AddParameter("server_id", id);
-            request.AddHeader("Authorization", "Bearer " + Token);
-            var response = restClient.Execute(request).Content;
-            JObject jsonResponse = JObject.Parse(response);
-            string linkResponse = jsonResponse["url"].ToString();
-            FlashProcess flashProcess = new FlashProcess();
-            flashProcess.user = UserModelView.User.username;
-            flashProcess.Start(linkResponse);
+            try
+            {
+                string Token = UserModelView.Token;
+                RestClient restClient = new RestClient(Env.API_LAUNCHER + "/api/play");
+                restClient.Timeout = 5000;
+                var request = new RestRequest(Method.POST);
+                request.AddParameter("server_id", id);
+                request.AddHeader("Authorization", "Bearer " + Token);
+                var response = restClient.Execute(request).Content;
+                JObject jsonResponse = JObject.Parse(response);
+                string linkResponse = jsonResponse["url"].ToString();
+                FlashProcess flashProcess = new FlashProcess();
+                flashProcess.user = UserModelView.User.username;
+                flashProcess.Start(linkResponse);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         private void LoadServers()
@@ -76,14 +82,15 @@ namespace ClientLorraDex.ViewModels
                 }
                 else
                 {
-                    // A non-OK status yields one fallback entry with ID 1001; an exception leaves
-                    // the list empty.
+                    // A non-OK status, like a reply that can't be read, yields one fallback entry
+                    // with ID 1001.
                     Servers.Add(new Server("Default Server", 1001));
                 }
 
             }
             catch (Exception)
             {
+                Servers.Add(new Server("Default Server", 1001));
             }
         }
     }

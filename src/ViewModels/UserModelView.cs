@@ -70,12 +70,15 @@ namespace ClientLorraDex.ViewModels
                     }
                     else
                     {
-                        // Only a non-OK status clears User; a thrown exception leaves the previous
-                        // User in place.
+                        // A non-OK status clears User, as a thrown exception does below, so no
+                        // earlier User is kept after a failed attempt.
                         User = null;
                     }
                 }
-                catch { }
+                catch
+                {
+                    User = null;
+                }
                 finally
                 {
                     // Every attempt counts here, including ones that throw.

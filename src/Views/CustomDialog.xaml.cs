@@ -112,11 +112,13 @@ namespace ClientLorraDex.Views
                     // Order matters: "set" replaces the adapter's whole DNS list, so it has to run
                     // before "add" appends the secondary server. Waiting for it to exit keeps the
                     // two runs from overlapping.
-                    Process.Start(psi)?.WaitForExit();
+                    using Process setRun = Process.Start(psi);
+                    setRun?.WaitForExit();
 
                     // Reuses the same start info. Only Arguments changes between the two launches.
+                    // Disposing the Process object releases its handle; netsh runs on.
                     psi.Arguments = $@"interface ip add dns ""{safeName}"" 8.8.4.4 index=2";
-                    Process.Start(psi);
+                    Process.Start(psi)?.Dispose();
                 }
 
                 // The "add" run is not waited for, so this appears before netsh finishes and
@@ -146,7 +148,7 @@ namespace ClientLorraDex.Views
                         WindowStyle = ProcessWindowStyle.Hidden,
                         Arguments = $@"interface ip set dns ""{safeName}"" dhcp"
                     };
-                    Process.Start(psi);
+                    Process.Start(psi)?.Dispose();
                 }
                 
                 MessageBox.Show("Đã reset DNS về tự động thành công!", "Thành công", MessageBoxButton.OK,

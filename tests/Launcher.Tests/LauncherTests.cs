@@ -90,6 +90,8 @@ namespace Launcher.Tests
             Env.FLASH_PLAYER = Path.Combine(folder, "stubs", "flashplayer");
             var viewModel = new ServerListViewModel { UserModelView = SignIn() };
 
+            // An unknown server gets an error reply with no link: nothing starts and nothing throws.
+            viewModel.ConnectCommand.Execute(99);
             viewModel.ConnectCommand.Execute(2);
 
             string link = Post("api/play", viewModel.UserModelView.Token, ("server_id", "2"))["url"].ToString();
