@@ -31,13 +31,13 @@ namespace ClientLorraDex.Views
         {
             try
             {
-                string windowsPath = Environment.GetFolderPath(
+                string systemPath = Environment.GetFolderPath(
                     Environment.SpecialFolder.System
                 );
                 // SpecialFolder.System is the System32 folder, so this resolves to
                 // System32\drivers\etc\hosts. Windows file APIs accept the forward slashes.
                 string hostFilePath = Path.Combine(
-                    $"{windowsPath}",
+                    systemPath,
                     "drivers/etc/hosts"
                 );
 
@@ -68,7 +68,7 @@ namespace ClientLorraDex.Views
                 else
                 {
                     MessageBox.Show(
-                        $"Không tìm thấy file host!",
+                        "Không tìm thấy file host!",
                         "Lỗi",
                         MessageBoxButton.OK,
                         MessageBoxImage.Error
