@@ -45,12 +45,11 @@ namespace ClientLorraDex.ViewModels
         {
             try
             {
-                string Token = UserModelView.Token;
                 RestClient restClient = new RestClient(Env.API_LAUNCHER + "/api/play");
                 restClient.Timeout = 5000;
                 var request = new RestRequest(Method.POST);
                 request.AddParameter("server_id", id);
-                request.AddHeader("Authorization", "Bearer " + Token);
+                request.AddHeader("Authorization", "Bearer " + UserModelView.Token);
                 var response = restClient.Execute(request).Content;
                 JObject jsonResponse = JObject.Parse(response);
                 string linkResponse = jsonResponse["url"].ToString();
