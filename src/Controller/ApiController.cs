@@ -19,7 +19,7 @@ namespace ClientLorraDex.Controller
                 restClient.Timeout = 5000;
                 var request = new RestRequest(Method.GET);
                 var response = restClient.Execute(request).Content;
-                ApiController.Server api = JsonConvert.DeserializeObject<ApiController.Server>(response);
+                Server api = JsonConvert.DeserializeObject<Server>(response);
                 Env.API_ENDPOINT_BANK = api.data.Qr;
                 Env.ZALO = api.data.Zalo;
                 Env.FACEBOOK = api.data.Facebook;
