@@ -49,11 +49,11 @@ namespace ClientLorraDex.ViewModels
         /// </summary>
         public void TakeInfo()
         {
-            int Retry = 2;
+            int maxAttempts = 2;
             int i = 0;
 
             bool isSucc = false;
-            while (i < Retry && !isSucc)
+            while (i < maxAttempts && !isSucc)
             {
                 if (string.IsNullOrEmpty(Token)) i++;
                 try
